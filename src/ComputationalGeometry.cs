@@ -338,19 +338,19 @@ namespace Rendario.AppliedMath
 
 		private CircleParameters ComputeCirumscribedCircle(PointF p1, PointF p2, PointF p3)
 		{
-			// Slopes between point pairs; equal slopes mean collinear points and no circle. A
-			// vertical pair gives an infinite slope, and a horizontal first pair makes -1/m1
-			// infinite.
-			double m1 = (double)(p2.Y - p1.Y) / (p2.X - p1.X);
-			double m2 = (double)(p3.Y - p2.Y) / (p3.X - p2.X);
+			// Twice the signed triangle area; zero means collinear or coinciding points and no circle.
+			double d = 2.0 * ((double)p1.X * (p2.Y - p3.Y) + (double)p2.X * (p3.Y - p1.Y) + (double)p3.X * (p1.Y - p2.Y));
 
-			if (m1 == m2)
+			if (d == 0)
 			{
 				return null;
 			}
 
-			double x = (m1 * m2 * (p1.Y - p3.Y) + m2 * (p1.X + p2.X) - m1 * (p2.X + p3.X)) / (2 * (m2 - m1));
-			double y = ((-1 / m1) * (x - ((p1.X + p2.X) / 2))) + ((p1.Y + p2.Y) / 2);
+			double s1 = (double)p1.X * p1.X + (double)p1.Y * p1.Y;
+			double s2 = (double)p2.X * p2.X + (double)p2.Y * p2.Y;
+			double s3 = (double)p3.X * p3.X + (double)p3.Y * p3.Y;
+			double x = (s1 * (p2.Y - p3.Y) + s2 * (p3.Y - p1.Y) + s3 * (p1.Y - p2.Y)) / d;
+			double y = (s1 * (p3.X - p2.X) + s2 * (p1.X - p3.X) + s3 * (p2.X - p1.X)) / d;
 
 			double r1 = Math.Sqrt((x - p1.X) * (x - p1.X) + (y - p1.Y) * (y - p1.Y));
 
