@@ -37,8 +37,7 @@ namespace Rendario.AppliedMath.Alignment
         /// <param name="center"> Wafer center in an aligned coordinate sys. </param>
         public void SetOrigin(PointD center)
         {
-            // Shift holds the negated centre, so GetOrigin returns -center, not the value passed
-            // in.
+            // Shift holds the negated centre; GetOrigin negates it back.
             TransData.ToAlignedTransform.Shift = -center;
             TransData.ToBaseTransform.Shift = TransData.ToAlignedTransform.Skew * center;
             _defined = true;
@@ -49,7 +48,7 @@ namespace Rendario.AppliedMath.Alignment
         /// </summary>
         public PointD GetOrigin()
         {
-            return TransData.ToAlignedTransform.Shift;
+            return -TransData.ToAlignedTransform.Shift;
         }
 
         /// <summary>
