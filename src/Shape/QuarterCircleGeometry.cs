@@ -53,8 +53,7 @@ namespace Rendario.AppliedMath.Shape
         {
             string output = "{";
             output += "FullSize: " + CircleSize + " | ";
-            // No separator follows this field, so it runs into the size text.
-            output += "DisplacementVector: " + DisplacementVector;
+            output += "DisplacementVector: " + DisplacementVector + " | ";
             output += "Size: " + Size + " | ";
             output += "R: " + OffsetR + " | ";
             output += "}";
