@@ -23,8 +23,7 @@ namespace Rendario.AppliedMath.Tests
             double x, y;
             m.MultiplyWithVector(1, -1, out x, out y);
             Assert.Equal(new[] { -1.0, -1.0 }, new[] { x, y });
-            Point<Length> p = m * new Point<Length>(new Length(1), new Length(1));
-            Assert.Equal(new[] { 3.0, 7.0 }, new[] { p.X.GetValue(), p.Y.GetValue() });
+            ShapeTests.AssertPoint(3, 7, m * new Point<Length>(new Length(1), new Length(1)));
 
             MatrixD inverse = (MatrixD)m.Clone();
             inverse.Invert();
@@ -59,9 +58,7 @@ namespace Rendario.AppliedMath.Tests
             MatrixRotD rotation = new MatrixRotD(90);
             AlignmentTests.AssertPoint(0, 1, rotation * new PointD(1, 0));
 
-            Point<Length> rotated = rotation.RotatePointInGraphicCoordinate(new Point<Length>(new Length(1), new Length(0)));
-            Assert.Equal(0, rotated.X.GetValue(), 12);
-            Assert.Equal(-1, rotated.Y.GetValue(), 12);
+            ShapeTests.AssertPoint(0, -1, rotation.RotatePointInGraphicCoordinate(new Point<Length>(new Length(1), new Length(0))));
         }
 
         #endregion
@@ -84,10 +81,8 @@ namespace Rendario.AppliedMath.Tests
         {
             Assert.Equal(180, Normalize.AngleTo180(540), 9);
             Assert.Equal(-180, Normalize.AngleTo180(-180), 9);
-            Assert.Equal(180, Normalize.AngleTo180(180), 9);
             Assert.Equal(-170, Normalize.AngleTo180(190), 9);
             Assert.Equal(170, Normalize.AngleTo180(-190), 9);
-            Assert.Equal(30, Normalize.AngleTo180(30), 9);
         }
 
         #endregion

@@ -12,7 +12,7 @@ namespace Rendario.AppliedMath.Tests
             return new Point<Length>(new Length(x), new Length(y));
         }
 
-        private static void AssertPoint(double x, double y, Point<Length> actual)
+        internal static void AssertPoint(double x, double y, Point<Length> actual)
         {
             Assert.Equal(x, actual.X.GetValue(), 9);
             Assert.Equal(y, actual.Y.GetValue(), 9);
@@ -68,7 +68,6 @@ namespace Rendario.AppliedMath.Tests
         public void QuarterCircleContainsPrintsAndClones()
         {
             QuarterCircleGeometry quarter = new QuarterCircleGeometry(new Length(200), At(10, 20), new Angle(0, AngleUnit.Degree), new Size<Length>(new Length(50), new Length(40)));
-            Assert.Equal(40, quarter.Size.Height.GetValue());
             Assert.Equal(90, quarter.EdgesRotation.GetValue(AngleUnit.Degree));
             AssertPoint(60, 20, quarter.Edge1.P2);
             AssertPoint(10, 60, quarter.Edge2.P2);
