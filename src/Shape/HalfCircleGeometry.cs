@@ -49,9 +49,9 @@ namespace Rendario.AppliedMath.Shape
             get
             {
                 var p0 = DisplacementVector;
-                // x is sqrt(r² + d²), which is larger than the radius when d ≠ 0; example r = 100,
-                // d = 0 gives 100.
-                var x = Math.Sqrt(Math.Pow(CircleSize.GetValue() / 2, 2.0) + Math.Pow(DisplacementVector.Y.GetValue(), 2.0));
+                // x is the chord's half length sqrt(r² - d²), where the chord meets the rim; example
+                // r = 100, d = 50 gives 86.60.
+                var x = Math.Sqrt(Math.Pow(CircleSize.GetValue() / 2, 2.0) - Math.Pow(DisplacementVector.Y.GetValue(), 2.0));
                 var y = DisplacementVector.Y;
                 var p1 = new Point<Length>(new Length(x, SIPrefix.None), y);
                 // Rotating by the negative offset in graphic coordinates places the edge for the
@@ -69,7 +69,7 @@ namespace Rendario.AppliedMath.Shape
             get
             {
                 var p0 = DisplacementVector;
-                var x = -System.Math.Sqrt(System.Math.Pow(CircleSize.GetValue() / 2, 2.0) + System.Math.Pow(DisplacementVector.Y.GetValue(), 2.0));
+                var x = -System.Math.Sqrt(System.Math.Pow(CircleSize.GetValue() / 2, 2.0) - System.Math.Pow(DisplacementVector.Y.GetValue(), 2.0));
                 var y = DisplacementVector.Y;
                 var p1 = new Point<Length>(new Length(x, SIPrefix.None), y);
                 var matrixRotation = new MatrixRotD(-OffsetR.GetValue(AngleUnit.Degree));

@@ -1,3 +1,5 @@
+using System;
+
 using Rendario.AppliedMath.Shape;
 using Rendario.Common.Quantities;
 using Rendario.Common.Quantities.Positioning;
@@ -32,12 +34,12 @@ namespace Rendario.AppliedMath.Tests
         [Fact]
         public void HalfCircleEdgesAndAngles()
         {
-            HalfCircleGeometry half = new HalfCircleGeometry(new Length(200), new Length(0), new Angle(90, AngleUnit.Degree));
-            AssertPoint(0, 0, half.Edge1.P1);
-            AssertPoint(0, 100, half.Edge1.P2);
-            AssertPoint(0, -100, half.Edge2.P2);
-            Assert.Equal(90, half.EdgeAngle1.GetValue(AngleUnit.Degree), 9);
-            Assert.Equal(-90, half.EdgeAngle2.GetValue(AngleUnit.Degree), 9);
+            HalfCircleGeometry half = new HalfCircleGeometry(new Length(200), new Length(50), new Angle(0, AngleUnit.Degree));
+            AssertPoint(0, 50, half.Edge1.P1);
+            AssertPoint(Math.Sqrt(7500), 50, half.Edge1.P2);
+            AssertPoint(-Math.Sqrt(7500), 50, half.Edge2.P2);
+            Assert.Equal(30, half.EdgeAngle1.GetValue(AngleUnit.Degree), 9);
+            Assert.Equal(150, half.EdgeAngle2.GetValue(AngleUnit.Degree), 9);
             Assert.Equal(180, half.EdgesRotation.GetValue(AngleUnit.Degree));
 
             HalfCircleGeometry shifted = new HalfCircleGeometry(new Length(200), new Length(10), new Angle(90, AngleUnit.Degree));
