@@ -1,5 +1,4 @@
 using System;
-
 using Rendario.AppliedMath.Shape;
 using Rendario.Common.Quantities;
 using Rendario.Common.Quantities.Positioning;
