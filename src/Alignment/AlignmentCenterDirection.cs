@@ -87,6 +87,7 @@ namespace Rendario.AppliedMath.Alignment
         {
             // Replaces the whole transform so both directions return to identity together.
             TransData = new TransformData();
+            _rotation = 0;
             _defined = false;
         }
 
