@@ -68,6 +68,9 @@ namespace Rendario.AppliedMath
 				return pointsList;
 			}
 
+			// The scan removes points as it goes, so it works on a copy of the caller's list.
+			pointsList = new List<GrahamPoint>(pointsList);
+
 			// Pivot is the leftmost point, with the lowest Y breaking ties.
 			int pivotIndex = 0;
 			GrahamPoint pivotPoint = pointsList[0];
