@@ -31,7 +31,7 @@ namespace Rendario.AppliedMath
 			foreach(PointF p in pointsList)
 			{
 				// Coordinates are rounded to whole numbers before the scan.
-				points.Add(new GrahamPoint((int)Math.Round((double)p.X), (int)Math.Round((double)p.Y)));
+				points.Add(new GrahamPoint((int)Math.Round(p.X), (int)Math.Round(p.Y)));
 			}
 			return ComputeConvexHull(points);
 		}

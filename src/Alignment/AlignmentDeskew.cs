@@ -71,8 +71,7 @@ namespace Rendario.AppliedMath.Alignment
             AssertMinimumDistance(baseDelta);
             // The raw difference of two Atan2 values is not normalised and can lie between -360
             // and 360 degrees.
-            double angle = ConvertUnit.DegreeFromRadian(Math.Atan2(alignedDelta.Y, alignedDelta.X) - Math.Atan2(baseDelta.Y, baseDelta.X));
-            return angle;
+            return ConvertUnit.DegreeFromRadian(Math.Atan2(alignedDelta.Y, alignedDelta.X) - Math.Atan2(baseDelta.Y, baseDelta.X));
         }
 
         /// <summary>
