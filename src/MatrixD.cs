@@ -141,9 +141,9 @@ namespace Rendario.AppliedMath
             }
             var det = this.Det;
             // _11 is saved because it is overwritten before _22 needs it.
-            var newDouble11 = this._11;
+            var old11 = this._11;
             _11 = this._22 / det;
-            _22 = newDouble11 / det;
+            _22 = old11 / det;
             // Off-diagonals are only negated and scaled, not swapped: [a b; c d] becomes [d -b; -c
             // a]/det.
             _12 = -_12 / det;
