@@ -52,7 +52,7 @@ namespace Rendario.AppliedMath
 			}
 
 			// Homogeneous 3 x n matrix: rows are X, Y and a row of ones.
-			Matrix q = ToDiagMatrixHomogenious(points);
+			Matrix q = ToHomogeneousPointMatrix(points);
 
 			int count = 1;
 			double error = 1;
@@ -83,7 +83,7 @@ namespace Rendario.AppliedMath
 				}
             }
 
-			Matrix p = ToDiagMatrix(points);
+			Matrix p = ToPointMatrix(points);
 			Vector c = p * u;
 			// Weighted covariance of the points about the weighted center c.
 			Matrix cc = DiagMult(p, u) * p.Transpose() - OuterProduct(c, c);
@@ -486,7 +486,7 @@ namespace Rendario.AppliedMath
 			return mNew;
 		}
 
-		private Matrix ToDiagMatrixHomogenious(List<Point> points)
+		private Matrix ToHomogeneousPointMatrix(List<Point> points)
 		{
 			Matrix m = new Matrix(3, points.Count);
 			for (int i = 0; i < points.Count; i++)
@@ -499,7 +499,7 @@ namespace Rendario.AppliedMath
 			return m;
 		}
 
-		private Matrix ToDiagMatrix(List<Point> points)
+		private Matrix ToPointMatrix(List<Point> points)
 		{
 			Matrix m = new Matrix(2, points.Count);
 			for (int i = 0; i < points.Count; i++)
